@@ -34,7 +34,7 @@ namespace 来电宝固话版
         /// <summary>
         /// 执行一条语句，返回第一行第一列；lastId 时返回新插入记录的编号
         /// </summary>
-        static object Scalar(string sql, bool lastId, object[] values)
+        static object Scalar(string sql, bool lastId, params object[] values)
         {
             using (SqliteConnection conn = Open())
             using (SqliteCommand cmd = new SqliteCommand(AccessSql.ToSqlite(sql), conn))
@@ -68,7 +68,7 @@ namespace 来电宝固话版
         /// </summary>
         public static void ExecuteNonQuery(string sql)
         {
-            Scalar(sql, false, new object[0]);
+            Scalar(sql, false);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace 来电宝固话版
         /// </summary>
         public static int ExecuteInsert(string sql)
         {
-            return Convert.ToInt32(Scalar(sql, true, new object[0]));
+            return Convert.ToInt32(Scalar(sql, true));
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace 来电宝固话版
         /// </summary>
         public static int ExecuteScalar(string sql)
         {
-            return Convert.ToInt32(Scalar(sql, false, new object[0]));
+            return Convert.ToInt32(Scalar(sql, false));
         }
 
         /// <summary>
