@@ -128,7 +128,7 @@ namespace 来电宝固话版
             string under_value = "";
             try
             {
-                under_value = entitySms.getOne("add_time", "phone='" + SqlText.Escape(phone) + "'");
+                under_value = entitySms.getOne("add_time", "phone='" + SqlText.Escape(phone) + "' ORDER BY add_time DESC");
             }
             catch (Exception)
             {

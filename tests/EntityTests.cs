@@ -105,6 +105,8 @@ namespace 来电宝固话版
             Assert.True(entitySms.hadSend("101"));
             DB.ExecuteNonQuery("UPDATE [sms] SET add_time='" + Time(DateTime.Now.AddDays(-8)) + "'");
             Assert.False(entitySms.hadSend("101"));
+            entitySms.add("101", "再见", "成功");
+            Assert.True(entitySms.hadSend("101"));
         }
 
         [Fact]
