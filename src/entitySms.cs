@@ -125,26 +125,26 @@ namespace 来电宝固话版
         /// </summary>
         public static bool hadSend(string phone)
         {
-            string under_value = "";
+            string last_time = "";
             try
             {
-                under_value = entitySms.getOne("add_time", "phone='" + SqlText.Escape(phone) + "' ORDER BY add_time DESC");
+                last_time = entitySms.getOne("add_time", "phone='" + SqlText.Escape(phone) + "' ORDER BY add_time DESC");
             }
             catch (Exception)
             {
                 return false;
             }
 
-            if (!under_value.Equals(""))
+            if (!last_time.Equals(""))
             {
-                DateTime addTime = Convert.ToDateTime(under_value);
+                DateTime addTime = Convert.ToDateTime(last_time);
                 DateTime nowTime = DateTime.Now;
                 TimeSpan span = nowTime - addTime; // span为相差的时间数
 
                 int days = span.Days; // 相差的天数
-                int sms_preiod = int.Parse(JY.sysValue("sms_p"));
+                int sms_period = int.Parse(JY.sysValue("sms_p"));
 
-                if (days > sms_preiod)
+                if (days > sms_period)
                 {
                     return false;
                 }
